@@ -1,0 +1,38 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public class SplashScreenManager : MonoBehaviour
+{
+    AsyncOperation sceneLoadingOperation;
+    float menuLoadTime;
+    float dt;
+
+    public Image splashImg;
+
+	// Use this for initialization
+	void Start () {
+        sceneLoadingOperation = SceneManager.LoadSceneAsync(1);
+        sceneLoadingOperation.allowSceneActivation = false;
+
+        SceneManager.sceneLoaded += ActiveSceneLoadedLogic;
+        StartCoroutine(ShowingLogo());
+    }
+
+    void ActiveSceneLoadedLogic(Scene arg0, LoadSceneMode arg1)
+    {
+    }
+
+    IEnumerator ShowingLogo()
+    {
+        yield return new WaitForSeconds(2);
+
+        Instantiate(Resources.Load<GameObject>("Perfabs/BackroundColorObject"));
+
+        yield return new WaitForSeconds(2.0f);
+
+        sceneLoadingOperation.allowSceneActivation = true;
+    }
+}
