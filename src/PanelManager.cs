@@ -3,5 +3,5 @@ using UnityEngine;
 
 public class PanelManager : MonoBehaviour {
 
-	public List<BallHolder> ballList;
+	public List<BallTrailWrapper> ballList;
 }
