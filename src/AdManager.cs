@@ -169,13 +169,13 @@ public class AdManager : MonoBehaviour
     }
     private void RewardUser(object sender, Reward e)
     {
-        GameManager.Instance.RewordUser((int)e.Amount);
-        InputManager.Instance.SetOffUiClicked();
-
         lastReward = DateTime.Now;
         // Saved as text in the current culture format, which is then read back with DateTime.Parse
-        // at Start.
+        // at Start; set before the reward so the reward's save stores it.
         GameUtils.Instance.gameStatesHolder.lastRewardTime = (lastReward.ToString());
+
+        GameManager.Instance.RewordUser((int)e.Amount);
+        InputManager.Instance.SetOffUiClicked();
     }
 
     /// <summary>

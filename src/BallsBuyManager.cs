@@ -117,6 +117,7 @@ public class BallsBuyManager : MonoBehaviour
         if(gameUtils.gameStatesHolder.BallBuy(ballType))
         {
             UnveildBall(ballsDictionary[ballType], ballType);
+            PlayManager.Instance.BallUnlocked("ACHIEVEMENT_" + ballType.ToString().ToUpper() + "_BALL_ID_PLACEHOLDER");
         }
     }
 
@@ -138,6 +139,7 @@ public class BallsBuyManager : MonoBehaviour
         if(gameUtils.gameStatesHolder.TrailBuy(trailType))
         {
             UnveildTrail(trailsDictionary[trailType], trailType);
+            PlayManager.Instance.TrailUnlocked("ACHIEVEMENT_" + trailType.ToString().ToUpper() + "_TRAIL_ID_PLACEHOLDER");
         }
     }
 
