@@ -269,12 +269,13 @@ public static class Program
         }
         float alpha = best.canvasRenderer.GetAlpha();
         var text = string.Format(CultureInfo.InvariantCulture,
-            "score {0} | best {1} | stars {2} | {3} | menu {4} | ball {5} | trail {6} | movie {7} | noad {8} | rings {9:F2} {10:F2} | colour {11} (ui {12})",
+            "score {0} | best {1} | stars {2} | {3} | menu {4} | ball {5} | trail {6} | movie {7} | noad {8} | rings {9:F2} {10:F2} | colour {11} (ui {12}) | radius {13:F2}",
             score.text, best.text, starNumber.text, GameUtils.Instance.GameOn ? "playing" : "not playing",
             alpha >= 1 ? "shown" : alpha <= 0 ? "hidden" : "fading",
             ball.GetComponentInChildren<SpriteRenderer>().sprite.name, ball.GetComponentInChildren<ParticleSystemRenderer>().material.name,
             menu["Movie"].GetComponent<Image>().sprite.name, menu["NoAd"].GetComponent<Image>().sprite.name,
-            leftBasket.transform.position.x, rightBasket.transform.position.x, Camera.main.backgroundColor, score.color);
+            leftBasket.transform.position.x, rightBasket.transform.position.x, Camera.main.backgroundColor, score.color,
+            ball.GetComponent<PlayerBall>().radius);
         foreach (var basket in new[] { leftBasket, rightBasket })
         {
             if (basket.GetComponentsInChildren<Animator>().Any(animator => animator.gameObject.activeSelf && animator.GetBool("TurnOn")))

@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 /// <summary>
@@ -14,6 +16,25 @@ public static class Play
     public static string NewSave()
     {
         return Directory.CreateTempSubdirectory("game-save").FullName;
+    }
+
+    /// <summary>A new game: a fresh save, the splash waited out, then the commands.</summary>
+    public static string[] Game(params string[] commands)
+    {
+        return Run(NewSave(), new[] { Start }.Concat(commands).ToArray());
+    }
+
+    /// <summary>Only what the screen showed, one line a command.</summary>
+    public static string[] Screens(string[] output)
+    {
+        return output.Where(line => line.StartsWith("score ") || line.StartsWith("splash")).ToArray();
+    }
+
+    /// <summary>The number printed after a label on a screen line.</summary>
+    public static float Number(string screen, string label, int index = 0)
+    {
+        var words = screen.Substring(screen.IndexOf(label + " ") + label.Length + 1).Split(' ');
+        return float.Parse(words[index], CultureInfo.InvariantCulture);
     }
 
     public static string[] Run(string save, params string[] commands)
