@@ -9,7 +9,7 @@ namespace UnityEngine.Purchasing
 
     public enum InitializationFailureReason { PurchasingUnavailable }
 
-    public enum PurchaseProcessingResult { Complete, Pending }
+    public enum PurchaseProcessingResult { Complete }
 
     public enum PurchaseFailureReason { PaymentDeclined }
 

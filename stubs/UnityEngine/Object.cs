@@ -43,8 +43,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target)
         {
-            var component = target as Component;
-            (component != null ? component.gameObject : (GameObject)target).keep = true;
+            ((GameObject)target).keep = true;
         }
 
         public static T Instantiate<T>(T original) where T : Object
@@ -169,7 +168,7 @@ namespace UnityEngine
             return gameObject.GetComponent<T>();
         }
 
-        internal virtual Component Clone(GameObject owner)
+        internal Component Clone(GameObject owner)
         {
             var copy = (Component)MemberwiseClone();
             copy.gameObject = owner;
@@ -227,13 +226,6 @@ namespace UnityEngine
         public void StartCoroutine(IEnumerator routine)
         {
             Engine.StartCoroutine(this, routine);
-        }
-
-        internal override Component Clone(GameObject owner)
-        {
-            var copy = (MonoBehaviour)base.Clone(owner);
-            copy.started = false;
-            return copy;
         }
     }
 }

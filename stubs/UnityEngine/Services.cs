@@ -41,8 +41,6 @@ namespace UnityEngine
     {
         /// <summary>Every frame is one fixed step.</summary>
         public static float deltaTime { get { return 0.02f; } }
-
-        public static float time { get { return (float)Engine.now; } }
     }
 
     public enum KeyCode
