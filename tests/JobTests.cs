@@ -47,7 +47,7 @@ public class JobTests
     public void SmallStarsAppearPastTheThresholdAndAreCollected()
     {
         var save = Play.NewSave();
-        var passes = Enumerable.Repeat(new[] { "basket left 0.5", "wait 0.5" }, 14).SelectMany(c => c).ToList();
+        var passes = Play.Passes(14, "wait 0.5").ToList();
         passes.InsertRange(12, new[] { "star", "wait 3" });
         var screen = Play.Screens(Play.Run(save, new[] { Play.Start, "press" }.Concat(passes).ToArray()));
         Assert.DoesNotContain("stars on screen", screen[11]);
@@ -63,8 +63,7 @@ public class JobTests
     [Fact]
     public void RingsMoveWithinBoundsAndComeBack()
     {
-        var passes = Enumerable.Repeat(new[] { "basket left 0.5", "wait 0.3" }, 20).SelectMany(c => c);
-        var screen = Play.Screens(Play.Game(new[] { "press" }.Concat(passes).Concat(new[] { "wait 3", "hit", "wait 3" }).ToArray()));
+        var screen = Play.Screens(Play.Game(new[] { "press" }.Concat(Play.Passes(20)).Concat(new[] { "wait 3", "hit", "wait 3" }).ToArray()));
         var left = screen.Select(s => Play.Number(s, "rings")).ToArray();
         Assert.All(left.Take(21), x => Assert.Equal(-1.8f, x, 0.001f));
         Assert.Contains(left, x => x < -1.85f || x > -1.75f);
@@ -118,7 +117,7 @@ public class JobTests
     [Fact]
     public void AdsShowBannerInterstitialAndRewardedVideo()
     {
-        var rounds = Enumerable.Repeat(new[] { "tap", "wait 0.5", "hit", "wait 1" }, 4).SelectMany(c => c);
+        var rounds = Enumerable.Range(0, 4).SelectMany(i => Play.Round());
         var output = Play.Game(new[] { "menu Movie" }.Concat(rounds).ToArray());
         Assert.Contains("Banner ad shown", output);
         Assert.Contains("| movie Icons/MovieOn |", Play.Screens(output)[0]);
@@ -142,9 +141,8 @@ public class JobTests
     public void PlayGamesLeaderboardAchievementsAndSignInAgain()
     {
         var save = Play.NewSave();
-        var passes = Enumerable.Repeat(new[] { "basket left 0.5", "wait 0.3" }, 20).SelectMany(c => c);
-        var output = Play.Run(save, new[] { Play.Start, "press", "wait 0.5", "basket left 0.5", "wait 0.3", "hit", "wait 1", "menu Rank", "press" }
-            .Concat(passes).Concat(new[] { "hit", "wait 1", "menu Share" }).ToArray());
+        var output = Play.Run(save, new[] { Play.Start }.Concat(Play.Round(Play.Passes(1))).Concat(new[] { "menu Rank" })
+            .Concat(Play.Round(Play.Passes(20))).Concat(new[] { "menu Share" }).ToArray());
         Assert.Contains("Play Games: signed in", output);
         Assert.Contains("Leaderboard LEADERBOARD_ID_PLACEHOLDER: 1", output);
         Assert.Equal("Achievements unlocked: ACHIEVEMENT_20_DUNKS_ID_PLACEHOLDER", output.Last(line => line.StartsWith("Achievements")));

@@ -24,6 +24,18 @@ public static class Play
         return Run(NewSave(), new[] { Start }.Concat(commands).ToArray());
     }
 
+    /// <summary>Passes through the left ring, away from its centre, each followed by a wait.</summary>
+    public static string[] Passes(int count, string wait = "wait 0.3")
+    {
+        return Enumerable.Repeat(new[] { "basket left 0.5", wait }, count).SelectMany(c => c).ToArray();
+    }
+
+    /// <summary>A round: a press, the given commands, a collision, and the menu's fade back in.</summary>
+    public static string[] Round(params string[] commands)
+    {
+        return new[] { "press", "wait 0.5" }.Concat(commands).Concat(new[] { "hit", "wait 1" }).ToArray();
+    }
+
     /// <summary>Only what the screen showed, one line a command.</summary>
     public static string[] Screens(string[] output)
     {

@@ -6,11 +6,6 @@ using Xunit;
 /// <summary>The rules and error paths that the jobs rest on.</summary>
 public class RuleTests
 {
-    static string[] Round(params string[] passes)
-    {
-        return new[] { "press", "wait 0.5" }.Concat(passes.SelectMany(p => new[] { p, "wait 0.3" })).Concat(new[] { "hit", "wait 1" }).ToArray();
-    }
-
     [Fact]
     public void PerfectNeedsTheCentreAndThreeInARow()
     {
@@ -25,7 +20,7 @@ public class RuleTests
     [Fact]
     public void BestIsKeptOnlyWhenBeaten()
     {
-        var screen = Play.Screens(Play.Game(Round("basket left 0.5", "basket right 0.5").Concat(Round("basket left 0.5")).ToArray()));
+        var screen = Play.Screens(Play.Game(Play.Round(Play.Passes(2)).Concat(Play.Round(Play.Passes(1))).ToArray()));
         Assert.StartsWith("score 2 | best 2 |", screen[8]);
         Assert.StartsWith("score 1 | best 2 |", screen.Last());
     }
@@ -33,7 +28,7 @@ public class RuleTests
     [Fact]
     public void InstructionsAreClearedAfterTheFifthGameOver()
     {
-        var rounds = Enumerable.Range(0, 6).SelectMany(i => Round()).ToArray();
+        var rounds = Enumerable.Range(0, 6).SelectMany(i => Play.Round()).ToArray();
         var screen = Play.Screens(Play.Game(rounds));
         Assert.EndsWith("| instructions", screen[5 * 4]);
         Assert.DoesNotContain("instructions", screen.Last());
