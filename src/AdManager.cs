@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using GoogleMobileAds.Api;
 using System.Timers;
+using System.Globalization;
 
 
 /// <summary>
@@ -48,8 +49,9 @@ public class AdManager : MonoBehaviour
         }
 
         noAds = GameUtils.Instance.gameStatesHolder.GetNoAds();
-        // DateTime.Parse throws if the stored reward time is empty or not a date string.
-        lastReward = DateTime.Parse(GameUtils.Instance.gameStatesHolder.lastRewardTime);
+        // The reward time is stored in the invariant culture; one that doesn't read as a date leaves
+        // lastReward at its minimum, so a reward video is asked for at once.
+        DateTime.TryParse(GameUtils.Instance.gameStatesHolder.lastRewardTime, CultureInfo.InvariantCulture, DateTimeStyles.None, out lastReward);
 
         // With ads removed nothing is requested and no events are subscribed, so rewardBasedVideo
         // stays null.
@@ -170,9 +172,9 @@ public class AdManager : MonoBehaviour
     private void RewardUser(object sender, Reward e)
     {
         lastReward = DateTime.Now;
-        // Saved as text in the current culture format, which is then read back with DateTime.Parse
-        // at Start; set before the reward so the reward's save stores it.
-        GameUtils.Instance.gameStatesHolder.lastRewardTime = (lastReward.ToString());
+        // Saved as text in the invariant culture, which is then read back the same way at Start
+        // whatever the device's locale; set before the reward so the reward's save stores it.
+        GameUtils.Instance.gameStatesHolder.lastRewardTime = (lastReward.ToString(CultureInfo.InvariantCulture));
 
         GameManager.Instance.RewordUser((int)e.Amount);
         InputManager.Instance.SetOffUiClicked();

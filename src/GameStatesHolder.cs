@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// The saved game state; public fields so JsonUtility stores them, and every change is saved at once.
@@ -18,7 +19,7 @@ public class GameStatesHolder
     public GameUtils.BallTrail trail;
     public bool noAds;
     public bool playAuthenticated;
-    public string lastRewardTime = DateTime.MinValue.ToString();
+    public string lastRewardTime = DateTime.MinValue.ToString(CultureInfo.InvariantCulture);
 
     public bool PlayAuthenticated
     {

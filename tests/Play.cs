@@ -51,6 +51,12 @@ public static class Play
 
     public static string[] Run(string save, params string[] commands)
     {
+        return RunIn(null, save, commands);
+    }
+
+    /// <summary>As Run, on a device set to the given locale.</summary>
+    public static string[] RunIn(string locale, string save, params string[] commands)
+    {
         var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "example.dll"))
         {
             RedirectStandardInput = true,
@@ -58,6 +64,10 @@ public static class Play
             RedirectStandardError = true,
         };
         start.Environment["PERSISTENT_DATA_PATH"] = save;
+        if (locale != null)
+        {
+            start.Environment["LC_ALL"] = locale;
+        }
         using (var process = Process.Start(start))
         {
             var errors = process.StandardError.ReadToEndAsync();

@@ -60,8 +60,10 @@ public class RuleTests
     public void RewardedVideoWaitsHalfAnHourAfterTheLastReward()
     {
         var save = Play.NewSave();
-        Play.Run(save, Play.Start, "menu Movie");
-        var output = Play.Run(save, Play.Start, "wait 1");
+        // The device's locale changes between the reward and the restart.
+        Play.RunIn("en_US.UTF-8", save, Play.Start, "menu Movie");
+        var output = Play.RunIn("th_TH.UTF-8", save, Play.Start, "wait 1");
+        Assert.Contains("Banner ad shown", output);
         Assert.DoesNotContain("Rewarded video loaded", output);
         Assert.Contains("| stars 20 |", output.Last());
         Assert.Contains("| movie Icons/MovieOff |", output.Last());
