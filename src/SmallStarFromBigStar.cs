@@ -10,6 +10,8 @@ public class SmallStarFromBigStar : StarAnimationBase
     void Start()
     {
         base.Start();
+        // It flies at once, so it counts as collected when destroyed.
+        floating = false;
 
         StartCoroutine(AnimatStar());
         // The random phase offset keeps the side wobble of several stars out of step.
@@ -27,16 +29,16 @@ public class SmallStarFromBigStar : StarAnimationBase
     {
         while (true)
         {
-            yield return new WaitForSeconds(0.02f);
+            yield return null;
 
-            // The coroutine steps every 0.02 seconds but scales by the last frame's deltaTime, so
-            // speed depends on frame rate.
-            transform.localPosition += topLeftPosition * Time.deltaTime * speed + new Vector3(Mathf.Cos(dt * 2), 0, 0) * 0.005f;
+            // The coroutine steps once a frame and scales by that frame's deltaTime.
+            dt += Time.deltaTime;
+            transform.position += (topLeftPosition - transform.position) * Time.deltaTime * speed + new Vector3(Mathf.Cos(dt * 2), 0, 0) * 0.005f;
 
             speed += Time.deltaTime * 0.5f;
            
             // Destroying it triggers OnDestroy, which adds one star.
-            if (Vector3.Distance(transform.localPosition, topLeftPosition) < 2 || transform.localPosition.y > topLeftPosition.y - 0.2f)
+            if (Vector3.Distance(transform.position, topLeftPosition) < 2 || transform.position.y > topLeftPosition.y - 0.2f)
             {
                 Destroy(gameObject);
             }

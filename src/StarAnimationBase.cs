@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Shared float-then-fly behaviour for collectable stars; every destroyed star counts as one
-/// collected.
+/// Shared float-then-fly behaviour for collectable stars; a star counts as one collected when it
+/// is destroyed after it stopped floating.
 /// </summary>
 public class StarAnimationBase : MonoBehaviour
 {
@@ -40,15 +40,14 @@ public class StarAnimationBase : MonoBehaviour
 
         if (collided)
         {
-            // Moves by the target position itself scaled by time, not toward it, so the path
-            // depends on where that corner lies in world space.
-            transform.localPosition += topLeftPosition * Time.deltaTime * speed + new Vector3(Mathf.Cos(dt * 2), 0, 0) * 0.005f;
+            // Moves in world space toward the corner, by the distance left scaled by time.
+            transform.position += (topLeftPosition - transform.position) * Time.deltaTime * speed + new Vector3(Mathf.Cos(dt * 2), 0, 0) * 0.005f;
 
             // Speed grows each frame so the flight accelerates.
             speed += Time.deltaTime * 0.5f;
 
             // Ends the flight when near the corner or close to the top edge.
-            if (Vector3.Distance(transform.localPosition, topLeftPosition) < 2 || transform.localPosition.y > topLeftPosition.y - 0.2f)
+            if (Vector3.Distance(transform.position, topLeftPosition) < 2 || transform.position.y > topLeftPosition.y - 0.2f)
             {
                 collided = false;
                 Destroy(gameObject);
@@ -72,7 +71,10 @@ public class StarAnimationBase : MonoBehaviour
     }
     protected void OnDestroy()
     {
-        // Runs on any destroy, including scene unload, so each such destroy also counts a star.
-        gameManager.IncrementStar();
+        // Runs on any destroy, including scene unload, so only a star that was collected counts.
+        if (!floating)
+        {
+            gameManager.IncrementStar();
+        }
     }
 }
