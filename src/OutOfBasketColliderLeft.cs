@@ -108,12 +108,11 @@ public class OutOfBasketColliderLeft : MonoBehaviour
             case GameUtils.MovementSide.LEFT:
                 moveDricetion = GameUtils.MovementSide.RIGHT;
 
-                // When the step would reach the bound the ring is aimed at the bound but the
-                // return skips starting the coroutine, so it does not move this time.
+                // When the step would reach the bound the ring is aimed at the bound instead.
                 if (this.transform.localPosition.x - rand <= leftBound)
                 {
                     newRingLocation = new Vector2(leftBound, 0);
-                    return;
+                    break;
                 }
                 else
                 {
@@ -127,7 +126,7 @@ public class OutOfBasketColliderLeft : MonoBehaviour
                 if (this.transform.localPosition.x + rand >= rightBound)
                 {
                     newRingLocation = new Vector2(rightBound, 0);
-                    return;
+                    break;
                 }
                 else
                 {
