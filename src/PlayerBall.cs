@@ -92,7 +92,7 @@ public class PlayerBall : MonoBehaviour
             PowerUp();        
         }
         ReCalculateRadius();
-        SpinBallImage(dt);
+        SpinBallImage(Time.deltaTime * angularSpeed);
     }
 
     
