@@ -23,6 +23,7 @@ public class SplashScreenManager : MonoBehaviour
 
     void ActiveSceneLoadedLogic(Scene arg0, LoadSceneMode arg1)
     {
+        SceneManager.sceneLoaded -= ActiveSceneLoadedLogic;
     }
 
     IEnumerator ShowingLogo()
