@@ -123,16 +123,16 @@ public class PlayManager
         {
             switch (score)
             {
-                case 20:
+                case DUNKS_20:
                     ReportAchievement("ACHIEVEMENT_20_DUNKS_ID_PLACEHOLDER");
                     break;
-                case 35:
+                case DUNKS_35:
                     ReportAchievement("ACHIEVEMENT_35_DUNKS_ID_PLACEHOLDER");
                     break;
-                case 50:
+                case DUNKS_50:
                     ReportAchievement("ACHIEVEMENT_50_DUNKS_ID_PLACEHOLDER");
                     break;
-                case 100:
+                case DUNKS_100:
                     ReportAchievement("ACHIEVEMENT_100_DUNKS_ID_PLACEHOLDER");
                     break;
                 default:
