@@ -146,9 +146,7 @@ public class AdManager : MonoBehaviour
 
     private void RequestInterstitial()
     {
-        string adUnitId = adInterstitialId;
-
-        interstitial = new InterstitialAd(adUnitId);
+        interstitial = new InterstitialAd(adInterstitialId);
         // The same interstitial object is reloaded after each close, ready for the next game over.
         interstitial.OnAdClosed += ReLoadInterstitialAd;
 
@@ -162,9 +160,7 @@ public class AdManager : MonoBehaviour
 
     private void RequestBanner()
     {
-        string adUnitId = adBannerId;
-
-        bannerView = new BannerView(adUnitId, AdSize.Banner, AdPosition.Bottom);
+        bannerView = new BannerView(adBannerId, AdSize.Banner, AdPosition.Bottom);
 
         bannerView.LoadAd(request);
         bannerView.Show();
@@ -174,7 +170,7 @@ public class AdManager : MonoBehaviour
         lastReward = DateTime.Now;
         // Saved as text in the invariant culture, which is then read back the same way at Start
         // whatever the device's locale; set before the reward so the reward's save stores it.
-        GameUtils.Instance.gameStatesHolder.lastRewardTime = (lastReward.ToString(CultureInfo.InvariantCulture));
+        GameUtils.Instance.gameStatesHolder.lastRewardTime = lastReward.ToString(CultureInfo.InvariantCulture);
 
         GameManager.Instance.RewordUser((int)e.Amount);
         InputManager.Instance.SetOffUiClicked();

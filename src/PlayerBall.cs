@@ -48,7 +48,6 @@ public class PlayerBall : MonoBehaviour
 
     void TrailChanged( GameUtils.BallTrail type)
     {
-        var trail = gameUtils.GetTrail(type);
         gameObject.GetComponentInChildren<ParticleSystemRenderer>().material = gameUtils.GetTrail(type);
     }
 
