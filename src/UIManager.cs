@@ -230,7 +230,7 @@ public class UIManager : MonoBehaviour
         foreach (GameObject item in _leftImages)
         {
             Image img = item.GetComponent<Image>();
-            if (img.GetComponent<Image>().name == "NoAd")
+            if (img.name == "NoAd")
             {
                 img.sprite = gameUtils.AdOff();
             }
