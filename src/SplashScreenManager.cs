@@ -21,7 +21,7 @@ public class SplashScreenManager : MonoBehaviour
         StartCoroutine(ShowingLogo());
     }
 
-    void ActiveSceneLoadedLogic(Scene arg0, LoadSceneMode arg1)
+    void ActiveSceneLoadedLogic(Scene scene, LoadSceneMode mode)
     {
         SceneManager.sceneLoaded -= ActiveSceneLoadedLogic;
     }

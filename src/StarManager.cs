@@ -73,8 +73,8 @@ public class StarManager : MonoBehaviour {
 
     void GeneratStar(GameObject basket, GameObject star)
     {
-        GameObject temp = Instantiate(star, AddRandomToPosition(basket, star), basket.transform.rotation);
-        temp.transform.parent = basket.transform;
+        GameObject newStar = Instantiate(star, AddRandomToPosition(basket, star), basket.transform.rotation);
+        newStar.transform.parent = basket.transform;
     }
 
     Vector3 AddRandomToPosition(GameObject basket, GameObject star)
