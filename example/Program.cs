@@ -1,4 +1,4 @@
-// The start: does Unity's part for the game's scripts. It registers the prefabs, builds the splash
+// Does Unity's part for the game's scripts. It registers the prefabs, builds the splash
 // (scene 0) and the game (scene 1) with the fields the scenes would set, runs the frames, hands on
 // the player's typed commands and prints what the screen shows after each.
 using System;

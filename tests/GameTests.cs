@@ -2,8 +2,8 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-/// <summary>One test for each job the game offers, played through the example.</summary>
-public class JobTests
+/// <summary>One test for each thing the game offers, played through the example.</summary>
+public class GameTests
 {
     const string Blue = "RGBA(0.160, 0.500, 0.730, 1.000)";
     const string Purple = "RGBA(0.560, 0.270, 0.680, 1.000)";
